@@ -78,6 +78,7 @@ namespace FenleVik.JsonConsole
         [Conditional("UNITY_EDITOR")]
         public static void Log(string eLogType, string sTitle, object pSerializableObject)
         {
+            Log(eLogType, sTitle, Newtonsoft.Json.JsonConvert.SerializeObject(pSerializableObject));
         }
 
         [Conditional("UNITY_EDITOR")]
