@@ -191,10 +191,10 @@ namespace FenleVik.JsonConsole
 
             // Tags are recorded even for filtered-out entries, so the tag list covers every tag
             // logged.
-            UpateTagList(pLogData.Tag);
+            UpdateTagList(pLogData.Tag);
         }
 
-        private static void UpateTagList(string sTag)
+        private static void UpdateTagList(string sTag)
         {
             if (!m_TagList.Contains(sTag))
             {
