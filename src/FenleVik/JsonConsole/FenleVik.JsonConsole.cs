@@ -148,33 +148,31 @@ namespace FenleVik.JsonConsole
 
         private static bool IsInFilter(LogData pLogData)
         {
-            // Go by the values here: bStringMatch holds the tag result and bTagMatch the
-            // empty-search result.
-            var bStringMatch = m_TagFilter.Count == 0;
-            var bTagMatch = string.IsNullOrEmpty(m_StringFilter);
+            var bTagMatch = m_TagFilter.Count == 0;
+            var bStringMatch = string.IsNullOrEmpty(m_StringFilter);
             // A title hit on the search text passes whatever the tag filter holds. The match
             // ignores case and culture.
-            if (!bTagMatch &&
+            if (!bStringMatch &&
                 CultureInfo.InvariantCulture.CompareInfo.IndexOf(pLogData.Title, m_StringFilter, CompareOptions.IgnoreCase) >=
                 0)
             {
                 return true;
             }
 
-            if (!bStringMatch)
+            if (!bTagMatch)
             {
                 for (var i = 0; i < m_TagFilter.Count; i++)
                 {
                     if (m_TagFilter[i] == pLogData.Tag)
                     {
-                        bStringMatch = true;
+                        bTagMatch = true;
                     }
                 }
             }
 
             // With a search text set and no title hit, this is always false. With no search text,
             // the entry passes when the tag filter is empty or contains its tag.
-            return bStringMatch && bTagMatch;
+            return bTagMatch && bStringMatch;
         }
 
         private static void AddItem(LogData pLogData)
