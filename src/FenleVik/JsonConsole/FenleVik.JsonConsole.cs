@@ -55,11 +55,11 @@ namespace FenleVik.JsonConsole
         /// sBody throws on Length.
         /// </summary>
         [Conditional("UNITY_EDITOR")]
-        public static void Log(string eLogType, string sTitle, string sBody)
+        public static void Log(string sTag, string sTitle, string sBody)
         {
             AddItem(new LogData
             {
-                Tag = eLogType,
+                Tag = sTag,
                 Title = sTitle,
                 Body = sBody,
                 Time = DateTime.Now,
@@ -76,9 +76,9 @@ namespace FenleVik.JsonConsole
         }
 
         [Conditional("UNITY_EDITOR")]
-        public static void Log(string eLogType, string sTitle, object pSerializableObject)
+        public static void Log(string sTag, string sTitle, object pSerializableObject)
         {
-            Log(eLogType, sTitle, Newtonsoft.Json.JsonConvert.SerializeObject(pSerializableObject));
+            Log(sTag, sTitle, Newtonsoft.Json.JsonConvert.SerializeObject(pSerializableObject));
         }
 
         [Conditional("UNITY_EDITOR")]
