@@ -12,13 +12,13 @@ namespace FenleVik.JsonConsole
         {
             // Markers are removed only when a complete pair exists. A lone marker is left in place
             // and the method returns false.
-            var m = Regex.Match(sText, "<##>(.*?)</##>", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
-            if (m.Success)
+            var pMatch = Regex.Match(sText, "<##>(.*?)</##>", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+            if (pMatch.Success)
             {
                 sText = sText.Replace(TagPre, "").Replace(TagPost, "");
             }
 
-            return m.Success;
+            return pMatch.Success;
         }
 
         /// <summary>在 sText 中第一处（忽略大小写）与 sContains 匹配的文字两侧加上高亮标记</summary>
